@@ -52,6 +52,15 @@ namespace KactusServer
             }
             return provider;
         }
+        private static Provider FindProvider(string ProviderName)
+        {
+            Provider provider;
+            lock (g_providers)
+            {
+                g_providers.TryGetValue(ProviderName, out provider);
+            }
+            return provider ?? new Provider();
+        }
 
         #region Appserver Metodos
 
@@ -68,12 +77,9 @@ namespace KactusServer
         public object AS_GetRecords(string ProviderName, int Count, out int RecsOut, int Options, string CommandText, ref object[] Params, ref object OwnerData)
         {
             Log("AS_GetRecords", ProviderName, Count, Options, CommandText, Params, OwnerData);
-            lock (g_providers)
-            {
-                object data = GetProvider(ProviderName).Data;
-                RecsOut = data == null ? 0 : 1;
-                return data;
-            }
+            object data = FindProvider(ProviderName).Data;
+            RecsOut = data == null ? 0 : 1;
+            return data;
         }
         public object AS_DataRequest(string ProviderName, object[] Data)
         {
@@ -91,10 +97,7 @@ namespace KactusServer
         public object AS_GetParams(string ProviderName, ref object OwnerData)
         {
             Log("AS_GetParams", ProviderName, OwnerData);
-            lock (g_providers)
-            {
-                return GetProvider(ProviderName).Params;
-            }
+            return FindProvider(ProviderName).Params;
         }
         public object AS_RowRequest(string ProviderName, object Row, int RequestType, ref object OwnerData)
         {
