@@ -45,10 +45,13 @@ namespace KactusServer
         private static Provider GetProvider(string ProviderName)
         {
             Provider provider;
-            if (!g_providers.TryGetValue(ProviderName, out provider))
+            lock (g_providers)
             {
-                provider = new Provider();
-                g_providers[ProviderName] = provider;
+                if (!g_providers.TryGetValue(ProviderName, out provider))
+                {
+                    provider = new Provider();
+                    g_providers[ProviderName] = provider;
+                }
             }
             return provider;
         }
@@ -67,10 +70,7 @@ namespace KactusServer
         public object AS_ApplyUpdates(string ProviderName, object Delta, int MaxErrors, out int ErrorCount, ref object OwnerData)
         {
             Log("AS_ApplyUpdates", ProviderName, Delta, MaxErrors, OwnerData);
-            lock (g_providers)
-            {
-                GetProvider(ProviderName).Data = Delta;
-            }
+            GetProvider(ProviderName).Data = Delta;
             ErrorCount = 0;
             return null;
         }
@@ -107,12 +107,9 @@ namespace KactusServer
         public void AS_Execute(string ProviderName, string CommandText, ref object Params, ref object OwnerData)
         {
             Log("AS_Execute", ProviderName, CommandText, Params, OwnerData);
-            lock (g_providers)
-            {
-                Provider provider = GetProvider(ProviderName);
-                provider.CommandText = CommandText;
-                provider.Params = Params;
-            }
+            Provider provider = GetProvider(ProviderName);
+            provider.CommandText = CommandText;
+            provider.Params = Params;
         }
         #endregion
 
