@@ -55,6 +55,8 @@ namespace KNmPashaBD.Tests
             Assert.Equal(new object[] { "JPEREZ", "NMLIQUI", "Kactus - NMLIQUI", "ROL_JPEREZ" }, (object[])dataOut);
             Assert.Equal(1, g_pasha.ProgramLogin(new object[] { "JPEREZ", "", "NMLIQUI" }, out dataOut, out error));
             Assert.Equal("Usuario o clave vacíos", error);
+            g_host.Abort();
+            Assert.Equal(1, g_pasha.ProgramLogin(new object[] { "JPEREZ", "clave", "NMLIQUI" }, out dataOut, out error));
         }
 
         [Fact]
