@@ -25,7 +25,7 @@ namespace KactusServer
         public static ServiceHost Open(string port)
         {
             ServiceHost host = new ServiceHost(typeof(KNmPashaWCF));
-            host.AddServiceEndpoint(typeof(IKNmPashaWCF), new NetTcpBinding(SecurityMode.None),
+            host.AddServiceEndpoint(typeof(IKNmPashaWCF), new NetTcpBinding(SecurityMode.Transport),
                 "net.tcp://127.0.0.1:" + port + "/" + typeof(IKNmPashaWCF).Name);
             host.Open();
             return host;

@@ -19,7 +19,7 @@ namespace KactusDiscovery
         public ServiceWrapper(string valueA, string valueB)
         {
             //net.tcp gives the transport session that the contract requires
-            NetTcpBinding binding = new NetTcpBinding(SecurityMode.None);
+            NetTcpBinding binding = new NetTcpBinding(SecurityMode.Transport);
             EndpointAddress address = new EndpointAddress("net.tcp://" + valueA + ":" + valueB + "/" + typeof(T).Name);
             Channel = new ChannelFactory<T>(binding, address).CreateChannel();
         }
