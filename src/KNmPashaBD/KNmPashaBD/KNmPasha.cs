@@ -12,7 +12,7 @@ namespace KNmPashaBD
     [ComVisible(true), Guid("9B9FA6EE-471C-4B80-AED6-4AE6AC001937")]
     public interface IKNmPasha
     {
-        void Set_Appserver(string valueA, string valueB);
+        void Set_Appserver(string address, string port);
         int ProgramLogin(object p_data_in, out object p_data_out, out string p_txtError);
         int Generic(object pDataIN, out object pDataOUT);
         DateTime BuscarFechaServidor();
@@ -33,8 +33,8 @@ namespace KNmPashaBD
         private Object g_data_in;
         private Object g_data_out;
         private string g_Txterror;
-        string g_valueA;
-        string g_valueB;
+        string g_address;
+        string g_port;
         private string Message = "El tiempo de inactividad ha sido superado, por favor ingrese nuevamente";
 
         #region "Constructors"
@@ -46,7 +46,7 @@ namespace KNmPashaBD
         private void InicializaServer()
         {            
             //WCF
-            Set_Appserver(g_valueA, g_valueB);
+            Set_Appserver(g_address, g_port);
             if (ProgramLogin(g_data_in, out g_data_out, out g_Txterror) == 1)
             {
                 throw new COMException(g_Txterror);                
@@ -55,14 +55,14 @@ namespace KNmPashaBD
         /// <summary>
         /// To establish cnnection withe the server.
         /// </summary>
-        /// <param name="valueA">Specifies the server's IP adrress</param>
-        /// <param name="valueB">Specifies the server's port</param>
-        public void Set_Appserver(string valueA, string valueB)
+        /// <param name="address">Specifies the server's IP adrress</param>
+        /// <param name="port">Specifies the server's port</param>
+        public void Set_Appserver(string address, string port)
         {
-            g_valueA = valueA;
-            g_valueB = valueB;
+            g_address = address;
+            g_port = port;
             //WCF
-            com = new KactusDiscovery.ServiceWrapper< ServiceReference.IKNmPashaWCF>(valueA, valueB).Channel;
+            com = new KactusDiscovery.ServiceWrapper< ServiceReference.IKNmPashaWCF>(address, port).Channel;
         }
 
         //WCF

@@ -14,14 +14,14 @@ namespace KactusDiscovery
         /// </summary>
         public T Channel { get; private set; }
 
-        /// <param name="valueA">Specifies the server's IP adrress</param>
-        /// <param name="valueB">Specifies the server's port</param>
-        public ServiceWrapper(string valueA, string valueB)
+        /// <param name="address">Specifies the server's IP address</param>
+        /// <param name="port">Specifies the server's port</param>
+        public ServiceWrapper(string address, string port)
         {
             //net.tcp gives the transport session that the contract requires
             NetTcpBinding binding = new NetTcpBinding(SecurityMode.Transport);
-            EndpointAddress address = new EndpointAddress("net.tcp://" + valueA + ":" + valueB + "/" + typeof(T).Name);
-            Channel = new ChannelFactory<T>(binding, address).CreateChannel();
+            EndpointAddress endpoint = new EndpointAddress("net.tcp://" + address + ":" + port + "/" + typeof(T).Name);
+            Channel = new ChannelFactory<T>(binding, endpoint).CreateChannel();
         }
     }
 }
