@@ -569,8 +569,7 @@ namespace KNmPashaBD
             try
             {
                 object[] d_in = (object[])pDataIN;
-                int r = com.GenerarRMT(d_in);
-                return r;
+                return com.GenerarRMT(d_in);
             }
             catch (FaultException e)
             {
